@@ -61,12 +61,24 @@ namespace PRIRONOR.Tests
             doc.Load(fileName);
             var server = doc.SelectSingleNode("configuration/TestSection/Server");
             Assert.Equal("<Host>a</Host><Port>1</Port><Secure>True</Secure>", server.InnerXml);
+            Assert.Equal("configSections", doc.DocumentElement.FirstChild.Name);
+            Assert.NotNull(doc.SelectSingleNode("configuration/configSections/section[@name='TestSection']"));
+        }
+
+        [Fact]
+        public void WriteThrowsAndKeepsFileThatDoesNotLoad()
+        {
+            const string xml = "<configuration><appSettings/><broken>";
+            var fileName = TempFile(xml);
+
+            Assert.Throws<XmlException>(() => ConfigManager.WriteConfig(fileName, new ServerConfig { Host = "a" }));
+            Assert.Equal(xml, File.ReadAllText(fileName));
         }
 
         [Fact]
         public void WriteReplacesElementKeepsOtherSectionsAndDeclaresSectionOnce()
         {
-            var fileName = TempFile("<configuration><configSections/><Other><Keep>1</Keep></Other></configuration>");
+            var fileName = TempFile("<configuration><configSections><!-- c --></configSections><Other><Keep>1</Keep></Other></configuration>");
 
             ConfigManager.WriteConfig(fileName, new ServerConfig { Host = "first", Port = 1 });
             ConfigManager.WriteConfig(fileName, new ServerConfig { Host = "second", Port = 2 });
