@@ -15,7 +15,7 @@ namespace PRIRONOR.Framework.Configuration
 
         public static T ReadConfig<T>(string fileName) where T : IConfigElement, new()
         {
-            T element = default(T) == null ? new T() : default(T);
+            T element = new T();
 
             if (element.ElementName != "" && element.SectionName != "")
             {
